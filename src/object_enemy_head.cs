@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class object_enemy_head : MonoBehaviour
+{
+    private void TakeDamage(int _damage)
+    {
+        // Headshots deal double damage to the parent enemy and give 50 level points.
+        transform.parent.SendMessage("TakeDamage", _damage*2, SendMessageOptions.DontRequireReceiver);
+	    PlayerPrefs.SetInt("LevelPoints", PlayerPrefs.GetInt("LevelPoints") + 50);
+    }
+}
