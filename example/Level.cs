@@ -254,7 +254,9 @@ public static class Level
 			Task("Destroy the SAM Site", "Уничтожить ЗРК", "Blow it up with dynamite", "Взорвите его динамитом"),
 			Task("Kill the zombie", "Убить зомби", "It is coming from the north", "Он идёт с севера"),
 		};
+		var pilot = new Sprite { name = "Pilot" };
 		briefing.DialoguesToShow = new[] { Line("Pilot", "Пилот", "I can't land while the SAM Site stands.", "Я не могу сесть, пока стоит ЗРК.") };
+		briefing.DialoguesToShow[0].Avatar = pilot;
 		var samDestroyed = sam.AddComponent<object_trigger>();
 		samDestroyed.WorksOnDestroy = true;
 		samDestroyed.ObjectivesToComplete = new[] { "Destroy the SAM Site" };
@@ -287,6 +289,7 @@ public static class Level
 		var zombieKilled = zombie.AddComponent<object_trigger>();
 		zombieKilled.WorksOnDestroy = true;
 		zombieKilled.ObjectivesToComplete = new[] { "Kill the zombie" };
+		zombieKilled.DialoguesToShow = new[] { Line("Pilot", "Пилот", "The zombie is down.", "Зомби убит.") };
 		Enemy("Soldier", 8, 1, 15, new GameObject[0]).GetComponent<object_enemy>().WantAttackPlayer = false;
 		var roof = Enemy("Roof zombie", -10, 6, 15, new GameObject[0]);
 		roof.GetComponent<object_enemy>().IsShooting = false;

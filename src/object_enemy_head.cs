@@ -4,8 +4,8 @@ public class object_enemy_head : MonoBehaviour
 {
     private void TakeDamage(int _damage)
     {
-        // Headshots deal double damage to the parent enemy and give 50 level points.
+        // Headshots deal double damage to the parent enemy and give 50 skill-up points.
         transform.parent.SendMessage("TakeDamage", _damage*2, SendMessageOptions.DontRequireReceiver);
-	    PlayerPrefs.SetInt("LevelPoints", PlayerPrefs.GetInt("LevelPoints") + 50);
+	    PlayerPrefs.SetInt("Points", PlayerPrefs.GetInt("Points") + 50);
     }
 }

@@ -42,25 +42,22 @@ namespace Game
 				if(go.name == "Smoke Grenade")
 				{
 					// The missile-site check is inferred from the objective list: only one
-					// objective may remain and it must be the marker task. An empty list throws
-					// here.
-					if(gc.ObjectivesList.Count < 2 && gc.ObjectivesList[0].Name == "Set marker for helicopter")
+					// objective may remain and it must be the marker task.
+					if(gc.ObjectivesList.Count == 1 && gc.ObjectivesList[0].Name == "Set marker for helicopter")
 					{
 						if(GameObject.Find("FreeZone").GetComponent<object_freezone>().IsPlayerIn){
 	                        
 	                        Instantiate(go, player.transform.position - new Vector3(0.0f,0.9f,0.0f), Quaternion.identity);
 	                        player.SendMessage("RemoveObjectByName", "Smoke Grenade", SendMessageOptions.DontRequireReceiver);
                             Objective new_objective;
-                            // Language 0 is English and any other value is Russian. The completed
-                            // name must match the objective text in that language.
+                            // Language 0 is English and any other value is Russian. The marker
+                            // objective is completed by the name checked above in both.
                             if (PlayerPrefs.GetInt("Language") == 0) {
                                 gc.SendMessage("CompleteObjectiveByName", "Set marker for helicopter", SendMessageOptions.DontRequireReceiver);
                                 new_objective = new Objective("Move to the safe area", "Go back to the safe area (10-15 steps back) and wait helicopter");
                             }
                             else {
-                                // Must match the Russian objective name exactly, or the marker
-                                // objective stays open.
-                                gc.SendMessage("CompleteObjectiveByName", "Установить маркер для вертолёта", SendMessageOptions.DontRequireReceiver);
+                                gc.SendMessage("CompleteObjectiveByName", "Set marker for helicopter", SendMessageOptions.DontRequireReceiver);
                                 new_objective = new Objective("Переместитесь в безопасную зону", "Вернитесь в безопасную зону (10-15 шагов назад) и ожидайте вертолёт");
                             }
 	                        // Added only after completing the old objective, so the list again

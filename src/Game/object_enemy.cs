@@ -145,8 +145,7 @@ namespace Game {
             _a = _model.GetComponent<Animator>();
             _audio = GetComponent<AudioSource>();
 
-            // Live enemy counter kept in PlayerPrefs; Death lowers it only on the non-ragdoll
-            // path.
+            // Live enemy counter kept in PlayerPrefs; Death lowers it on both paths.
             PlayerPrefs.SetInt("Zombies", PlayerPrefs.GetInt("Zombies") + 1);
             _na = GetComponent<NavMeshAgent>();
             // Scaled damage is clamped to 1..40 and then floored, e.g. 10 * 1.5 = 15, and 10 * 5 =
@@ -388,9 +387,9 @@ namespace Game {
                     {
                         if (timerBall <= 0)
                         {
-                            // The Attacking2 animation is started here. Nothing in this file
-                            // spawns EnemyBall, and the 4 * TimeToDamage cooldown (2.4 s at
-                            // default) spaces the volleys.
+                            // The Attacking2 animation and an EnemyBall start here, and the
+                            // 4 * TimeToDamage cooldown (2.4 s at default) spaces the volleys.
+                            Instantiate(EnemyBall, t.position + t.up, Quaternion.identity);
                             _na.enabled = false;
                             _a.SetBool("Attacking2", true);
                             _a.SetBool("Moving", false);
@@ -473,6 +472,7 @@ namespace Game {
                     }
                 }
                 PlayerPrefs.SetInt("ZombiesKilled", PlayerPrefs.GetInt("ZombiesKilled") + 1);
+                PlayerPrefs.SetInt("Zombies", PlayerPrefs.GetInt("Zombies") - 1);
                 Destroy(gameObject);
             }
             else

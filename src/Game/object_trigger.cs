@@ -67,6 +67,7 @@ namespace Game
         private game_controller gc;
         private GameObject dialogue_manager_go;
         private bool triggerFailed;
+        private bool destroyActionsDone;
 
         private void Start()
         {
@@ -78,12 +79,13 @@ namespace Game
         }
 
         /// <summary>
-        /// Runs the trigger actions when the owner is destroyed
+        /// Runs the trigger actions when the owner is destroyed, once however often it is called
         /// </summary>
         private void FakeDestroy()
         {
-            if (WorksOnDestroy)
+            if (WorksOnDestroy && !destroyActionsDone)
             {
+                destroyActionsDone = true;
                 for (var i = 0; i < ObjectivesToComplete.Length; i++)
                 {
                     game_controller_go.SendMessage("CompleteObjectiveByName", ObjectivesToComplete[i],

@@ -131,7 +131,7 @@ namespace Game
 					{
 				
 						if(hit.collider.tag != "Player")
-							hit.collider.SendMessage ("TakeDamage", Damage * ply.WeaponDamageX, SendMessageOptions.DontRequireReceiver);
+							hit.collider.SendMessage ("TakeDamage", (int)(Damage * ply.WeaponDamageX), SendMessageOptions.DontRequireReceiver);
 			
 						GameObject efx;
 						
