@@ -114,7 +114,7 @@ public static class Level
 
 	static GameObject Weapon(string name, GameObject camera, GameObject[] hitEffects, int damage, int clip, bool automatic)
 	{
-		var g = Obj(name, camera, 0.2f, -0.2f, 0.3f);
+		var g = Obj(name, camera, 0, 0, 0.3f);
 		var animation = g.AddComponent<Animation>();
 		animation.lengths["Reload"] = 1;
 		animation.lengths["Show"] = 0.5f;
