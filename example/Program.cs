@@ -27,8 +27,11 @@ static class Program
 			var keys = new List<KeyCode>();
 			if (command == "wait")
 			{
-				for (float t = 0; t < Number(1); t += Frame) Engine.Frame(Frame);
-				Print(shown);
+				for (float t = 0; t < Number(1); t += Frame)
+				{
+					Engine.Frame(Frame);
+					Print(shown);
+				}
 				continue;
 			}
 			if (command == "move")

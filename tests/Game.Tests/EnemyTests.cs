@@ -62,17 +62,6 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void A_headshot_deals_double_damage_and_gives_50_points()
-	{
-		Level.Start();
-		Play.Frames(1);
-		Play.Look(0, 2.8f, 15);
-		Play.Frames(1, KeyCode.Mouse0);
-		Assert.Equal(70, Enemy("Zombie").Health);
-		Assert.Equal(50, PlayerPrefs.GetInt("Points"));
-	}
-
-	[Fact]
 	public void A_killed_enemy_drops_its_item_leaves_a_pushed_ragdoll_and_its_death_trigger_acts_once()
 	{
 		Level.Start();

@@ -8,12 +8,13 @@ public class SkillUpTests
 	static void Plus(int n) => Play.Find<Button>("Plus " + n).Click();
 
 	[Fact]
-	public void Headshot_points_are_spent_on_skills_up_to_10_and_tell_the_player()
+	public void A_headshot_deals_double_damage_and_its_points_are_spent_on_skills_up_to_10()
 	{
 		Level.Start();
 		Play.Frames(1);
 		Play.Look(0, 2.8f, 15);
 		Play.Frames(2, KeyCode.Mouse0);
+		Assert.Equal(70, Play.Find<object_enemy>("Zombie").Health);
 		Assert.Equal("50", Play.Text("Points"));
 		Plus(1);
 		Plus(3);

@@ -24,7 +24,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void Damage_is_multiplied_by_WeaponDamageX_and_misses_leave_dust()
+	public void Damage_is_multiplied_by_WeaponDamageX_and_turns_a_passive_enemy_hostile_with_the_traitor_line()
 	{
 		Level.Start();
 		Play.Frames(1);
@@ -32,11 +32,8 @@ public class WeaponTests
 		Play.Look(8, 1, 15);
 		Play.Frames(1, KeyCode.Mouse0);
 		Assert.Equal(70, Enemy("Soldier").Health);
-		Play.Look(4, 1, -4);
-		Play.Seconds(0.3f);
-		Play.Frames(1, KeyCode.Mouse0);
-		Assert.NotNull(GameObject.Find("Dust"));
-		Assert.NotNull(GameObject.Find("SAM Site"));
+		Assert.True(Enemy("Soldier").WantAttackPlayer);
+		Assert.Equal("Traitor! Hold your fire!", Play.Find<gui_dialoguemanager>("DialogueText").Dialogues[^1].Text);
 	}
 
 	[Fact]
