@@ -30,6 +30,16 @@ public static class Level
 		Engine.Frame(0);
 	}
 
+	/// <summary>Stands in for the player's movement controller, which src/ doesn't hold.</summary>
+	public static void Move(float x, float y, float z) => GameObject.Find("Player").transform.position = new Vector3(x, y, z);
+
+	/// <summary>Turns the camera toward a point.</summary>
+	public static void Look(float x, float y, float z)
+	{
+		var camera = Camera.main.transform;
+		camera.rotation = Quaternion.LookRotation(new Vector3(x, y, z) - camera.position);
+	}
+
 	static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0, string tag = "Untagged", bool prefab = false)
 	{
 		var g = prefab ? Engine.Prefab(name) : new GameObject(name);

@@ -35,12 +35,9 @@ static class Program
 				continue;
 			}
 			if (command == "move")
-				GameObject.Find("Player").transform.position = new Vector3(Number(1), Number(2), Number(3));
+				Level.Move(Number(1), Number(2), Number(3));
 			else if (command == "look")
-			{
-				var camera = Camera.main.transform;
-				camera.rotation = Quaternion.LookRotation(new Vector3(Number(1), Number(2), Number(3)) - camera.position);
-			}
+				Level.Look(Number(1), Number(2), Number(3));
 			else if (command == "press")
 				GameObject.Find(string.Join(" ", words.Skip(1)))?.GetComponent<Button>()?.Click();
 			else if (command == "icon")

@@ -22,14 +22,9 @@ static class Play
 		Frames(1);
 	}
 
-	/// <summary>Stands in for the player's movement controller, which src/ doesn't hold.</summary>
-	public static void Move(float x, float y, float z) => GameObject.Find("Player").transform.position = new Vector3(x, y, z);
+	public static void Move(float x, float y, float z) => Level.Move(x, y, z);
 
-	public static void Look(float x, float y, float z)
-	{
-		var camera = Camera.main.transform;
-		camera.rotation = Quaternion.LookRotation(new Vector3(x, y, z) - camera.position);
-	}
+	public static void Look(float x, float y, float z) => Level.Look(x, y, z);
 
 	public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
