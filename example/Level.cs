@@ -282,6 +282,7 @@ public static class Level
 		Takable("Dynamite", "Динамит", 1.5f, 0);
 		Takable("Healthkit", "Аптечка", -1.5f, 0);
 		Takable("Smoke Grenade", "Дымовая шашка", 0, -1.5f);
+		Takable("Machinegun", "Пулемёт", 1.2f, 1.2f).GetComponent<game_takableObject>().IsWeapon = true;
 		WeaponPickup("Uzi", -4, 4);
 		WeaponPickup("Rifle", -6, 4);
 		WeaponPickup("health", 4, 4);

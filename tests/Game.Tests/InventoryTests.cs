@@ -45,7 +45,7 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void A_pickup_out_of_reach_is_not_offered_and_icons_wrap_after_MaxObjectsOnX()
+	public void A_pickup_out_of_reach_is_not_offered_a_weapon_is_taken_as_a_weapon_and_icons_wrap_after_MaxObjectsOnX()
 	{
 		Level.Start(language: 1);
 		Play.Frames(1);
@@ -59,6 +59,8 @@ public class InventoryTests
 		Take(1.5f, 0);
 		Take(-1.5f, 0);
 		Take(0, -1.5f);
+		Take(1.2f, 1.2f);
+		Assert.Equal("Machinegun", Play.Find<player_controller>("Player").OpenedWeapons[2].name);
 		Play.Press(KeyCode.V);
 		Assert.Equal(new Vector3(-110, 30, 0), Icons.GetChild(2).localPosition);
 		Icons.GetChild(2).GetComponent<Button>().Click();
