@@ -24,7 +24,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Something that plays for a length of time; with none it ends at the next frame.</summary>
-	public class Playing
+	internal class Playing
 	{
 		float end;
 		int frame = -1;

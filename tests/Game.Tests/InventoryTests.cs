@@ -38,7 +38,7 @@ public class InventoryTests
 		Play.Frames(1);
 		Assert.Equal(0, Icons.childCount);
 		Assert.Equal("No object", Play.Text("ControlsText"));
-		Assert.False(Play.Find<player_controller>("Player").GetComponent<game_inventory>().HaveObjectInInventory("Dynamite"));
+		Assert.False(Play.Find<game_inventory>("Player").HaveObjectInInventory("Dynamite"));
 		Play.Press(KeyCode.V);
 		Assert.Null(GameObject.Find("InventoryGUI"));
 		Assert.Equal(1, Time.timeScale);

@@ -22,7 +22,7 @@ public class SkillUpTests
 		Plus(2);
 		Play.Frames(1);
 		Assert.Equal("48", Play.Text("Points"));
-		Assert.Equal(new Vector2(19, 19).x, GameObject.Find("MaxHealth").GetComponent<RectTransform>().sizeDelta.x);
+		Assert.Equal(19, GameObject.Find("MaxHealth").GetComponent<RectTransform>().sizeDelta.x);
 		Assert.Equal(190, GameObject.Find("MovingSpeed").GetComponent<RectTransform>().sizeDelta.x);
 		var player = Play.Find<player_controller>("Player");
 		Assert.Equal(105, player.MaxHealth);
