@@ -85,7 +85,7 @@ public class game_takableObject : MonoBehaviour
 	{
 		// Range is checked only on entry, so walking away while still hovering keeps the item
 		// takeable.
-		if(Vector3.Distance(player.position, position) <= 2f && Time.timeScale > 0f && !ThisEffect)
+		if(!ThisEffect && Vector3.Distance(player.position, position) <= 2f && Time.timeScale > 0f)
 		{
 			if (PlayerPrefs.GetInt("Language") == 0)
 			{

@@ -24,7 +24,7 @@ public class object_enemyball : MonoBehaviour {
         // scaled by timeScale.
         _t.position += Time.timeScale*(_t.forward/16) * Speed;
 
-        Lifetime -= Time.deltaTime*Time.timeScale;
+        Lifetime -= Time.deltaTime;
         if (Lifetime <= 0)
         {
             FullDestroy();

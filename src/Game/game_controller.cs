@@ -90,13 +90,13 @@ namespace Game
                 // The panel slides 20 units per frame between local x -300 (hidden) and 0 (shown).
                 if (objectivesForm.localPosition.x < 0) //Show quests list on Tab or Inventory
 				{
-					objectivesForm.position += new Vector3(20, 0, 0);
+					objectivesForm.localPosition += new Vector3(20, 0, 0);
 				}
 			} else 
 			{
 				if (objectivesForm.localPosition.x > -300) //Hide otherwise
 				{
-					objectivesForm.position -= new Vector3(20, 0, 0);
+					objectivesForm.localPosition -= new Vector3(20, 0, 0);
 				}
 			}
         }

@@ -250,8 +250,12 @@ namespace Game
 		private void DropObject(InventoryObject obj)
 		{
 			RemoveObjectBySelf(obj);
-			// Drop leaves icons in place, so the next slot is computed from the remaining count;
-			// e.g. 7 items with 6 per row gives slot (1, 1).
+			// Drop moves the remaining icons up into the first slots, so the next slot is computed
+			// from the remaining count; e.g. 7 items with 6 per row gives slot (1, 1).
+			for (int i = 0; i < ObjectsInInventory.Count; i++)
+			{
+				ObjectsInInventory[i].ThisObject.transform.localPosition = new Vector3(10 + i % MaxObjectsOnX * 40 - inventoryBaseImage.rectTransform.sizeDelta.x / 2, -10 + -(i / MaxObjectsOnX) * 40 + inventoryBaseImage.rectTransform.sizeDelta.y / 2, 0);
+			}
 			startPosition = new Vector2(ObjectsInInventory.Count, 0);
 			while (startPosition.x >= MaxObjectsOnX)
 			{

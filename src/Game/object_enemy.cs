@@ -99,7 +99,7 @@ namespace Game {
         private Ray                 ray;
         private RaycastHit          hit;
         /// <summary>
-        /// Counts down only while the player is in the vision zone and the ray hits something;
+        /// Counts down only while the player is in the vision zone and the ray hits the player;
         /// reset to ReactionTime when the enemy has not spotted the player.
         /// </summary>
         private float               timeToReaction = 0.6f;
@@ -214,9 +214,8 @@ namespace Game {
         {
             if (playerInVision && !playerSpotted)
             {
-                // The ray only has to hit some collider; its tag is not checked here, so a wall in
-                // the way also counts.
-                if (Physics.Raycast(t.position + t.up, (_player.position - t.position) - new Vector3(0, 0.5f, 0), out hit, 100f))
+                // The ray must hit the player first, so a wall in the way blocks the line of sight.
+                if (Physics.Raycast(t.position + t.up, (_player.position - t.position) - new Vector3(0, 0.5f, 0), out hit, 100f) && hit.collider.tag == "Player")
                 {
                     timeToReaction -= Time.deltaTime;
                     if (timeToReaction <= 0)
@@ -258,9 +257,7 @@ namespace Game {
                         // 1.5 reaches 2.25 units.
                         if (Mathf.Sqrt(dist.magnitude) < AttackDistance && tag == "Player")
                         {
-                            // This is an assignment, so the condition is always true and the agent
-                            // is switched on and then off again.
-                            if (_na.enabled = true)
+                            if (_na.enabled == true)
                             {
                                 _na.enabled = false;
                             }

@@ -329,8 +329,10 @@ namespace Game
 			{	if(go.name == WeaponType)
 				{
 					OpenedWeapons[_currentWeapon].SetActive(false);
+					_currentWeapon = OpenedWeapons.IndexOf(go);
 					go.SetActive(true);
-					go.GetComponent<Animation>().Play("Show");
+					_tempAnim = go.GetComponent<Animation>();
+					_tempAnim.Play("Show");
 					
 					break;
 				}

@@ -127,7 +127,7 @@ namespace Game
 		
 					// Logic Shooting
 					
-					if(Physics.Raycast(t.position + DiffirentPosOfAttack, cam.forward, out hit, DistanceOfAttack/2, layermask))
+					if(Physics.Raycast(t.position + DiffirentPosOfAttack, cam.forward, out hit, DistanceOfAttack, layermask))
 					{
 				
 						if(hit.collider.tag != "Player")

@@ -65,5 +65,11 @@ public class InventoryTests
 		Assert.Equal(new Vector3(-110, 30, 0), Icons.GetChild(2).localPosition);
 		Icons.GetChild(2).GetComponent<Button>().Click();
 		Assert.Equal("Дымовая шашка", Play.Text("ControlsText"));
+		Icons.GetChild(0).GetComponent<Button>().Click();
+		Play.Find<Button>("DropButton").Click();
+		Play.Frames(1);
+		GameObject.Find("Player").SendMessage("AddObjectByName", "Dynamite");
+		Assert.Equal(new Vector3(-70, 70, 0), Icons.GetChild(1).localPosition);
+		Assert.Equal(new Vector3(-110, 30, 0), Icons.GetChild(2).localPosition);
 	}
 }

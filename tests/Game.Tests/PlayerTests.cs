@@ -69,6 +69,11 @@ public class PlayerTests
 		Play.Frames(2);
 		Assert.NotNull(GameObject.Find("Rifle"));
 		Assert.Equal("AMMO: 30/120", Play.Text("AmmoText"));
+		GameObject.Find("Player").SendMessage("SelectWeapon", "Shotgun");
+		Play.Seconds(0.5f);
+		Play.Press(KeyCode.Alpha2);
+		Assert.NotNull(GameObject.Find("Rifle"));
+		Assert.Null(GameObject.Find("Shotgun"));
 	}
 
 	[Fact]
