@@ -19,7 +19,7 @@ public class game_cinematic : MonoBehaviour
 	private int part = 0;
 	public Image Blinder;
 	private bool smallPartDone = false;
-	private float forShit = 0.3f;
+	private float shootSoundTimer = 0.3f;
 
 	void Start ()
 	{
@@ -195,13 +195,13 @@ public class game_cinematic : MonoBehaviour
 					transform.position += transform.forward/20;
 					Blinder.color -= new Color (0f, 0f, 0f, 0.005f);
 					//Make random shoot sounds for movie mode
-					if (forShit <= 0) 
+					if (shootSoundTimer <= 0) 
 					{
 						GetComponent<AudioSource> ().Play ();
-						forShit = 0.5f;
+						shootSoundTimer = 0.5f;
 					} else 
 					{
-						forShit -= Time.deltaTime;
+						shootSoundTimer -= Time.deltaTime;
 					}
 				} else if (part == 1) 
 				{
@@ -214,13 +214,13 @@ public class game_cinematic : MonoBehaviour
 					ArmyPilot.transform.position += ArmyPilot.transform.forward; //EVERYBODY MOVE TO THE FRONT!!!
 					Blinder.color -= new Color (0f, 0f, 0f, 0.005f);
 					//Make random shoot sounds for movie mode
-					if (forShit <= 0) 
+					if (shootSoundTimer <= 0) 
 					{
 						GetComponent<AudioSource> ().Play ();
-						forShit = 0.5f;
+						shootSoundTimer = 0.5f;
 					} else 
 					{
-						forShit -= Time.deltaTime;
+						shootSoundTimer -= Time.deltaTime;
 					}
 				} else if (part == 2) 
 				{

@@ -42,7 +42,7 @@ namespace Game
 		
 		Animation _tempAnim;
 		
-		AudioSource _sndHert;
+		AudioSource _sndHeart;
 		
 		Text _escapeText;
 		
@@ -62,7 +62,7 @@ namespace Game
 			_finishText = GameObject.Find("FinishText").GetComponent<Text>();
 			_deathScreen = GameObject.Find("DeathScreen").GetComponent<Image>();
 			_deathScreen.gameObject.SetActive(false);
-			_sndHert = GameObject.Find("Heart").GetComponent<AudioSource>();
+			_sndHeart = GameObject.Find("Heart").GetComponent<AudioSource>();
 			_reticle = GameObject.Find("Reticle");
 			_escapeText = GameObject.Find("EscapeText").GetComponent<Text>();
 			_escapeText.gameObject.SetActive(false);
@@ -156,16 +156,16 @@ namespace Game
 					_cam.SendMessage("SetHealth", true, SendMessageOptions.DontRequireReceiver);
 					gameObject.SendMessage("SetHealth", true, SendMessageOptions.DontRequireReceiver);
 					_cam.SendMessage("SetHealth1", true, SendMessageOptions.DontRequireReceiver);
-					if(!_sndHert.isPlaying)
-						_sndHert.Play();
+					if(!_sndHeart.isPlaying)
+						_sndHeart.Play();
 				}
 				else
 				{
 					_cam.SendMessage("SetHealth", false, SendMessageOptions.DontRequireReceiver);
 					gameObject.SendMessage("SetHealth", false, SendMessageOptions.DontRequireReceiver);
 					_cam.SendMessage("SetHealth1", false, SendMessageOptions.DontRequireReceiver);
-					if(_sndHert.isPlaying)
-						_sndHert.Stop();
+					if(_sndHeart.isPlaying)
+						_sndHeart.Stop();
 				}
 				
 				if( PlayerPrefs.GetInt("Language") == 0)
@@ -187,7 +187,7 @@ namespace Game
 				
 				GetComponent<AudioSource>().clip = DieSnd;
 				GetComponent<AudioSource>().Play();
-				_sndHert.Stop();
+				_sndHeart.Stop();
 				if( PlayerPrefs.GetInt("Music") == 1)
 					GameObject.Find("Music").GetComponent<AudioSource>().Stop();
 				
