@@ -70,24 +70,21 @@ namespace Game
 			                      {
 				EventList.DynamiteEvent();
 			});
-			EventObject addThis = new EventObject("Dynamite", tempEvent);
-			EventsForObjects.Add(addThis);
+			EventsForObjects.Add(new EventObject("Dynamite", tempEvent));
 			
 			tempEvent = new Button.ButtonClickedEvent();
 			tempEvent.AddListener(() => 
 			                      {
 				EventList.HealthkitEvent();
 			});
-			addThis = new EventObject("Healthkit", tempEvent);
-			EventsForObjects.Add(addThis);
+			EventsForObjects.Add(new EventObject("Healthkit", tempEvent));
 			
 			tempEvent = new Button.ButtonClickedEvent();
 			tempEvent.AddListener(() => 
 			                      {
 				EventList.SmokeEvent();
 			});
-			addThis = new EventObject("Smoke Grenade", tempEvent);
-			EventsForObjects.Add(addThis);
+			EventsForObjects.Add(new EventObject("Smoke Grenade", tempEvent));
 		}
 		
 		void Start()
@@ -119,8 +116,7 @@ namespace Game
 		/// </summary>
 		private InventoryObject GetObjectByName(string name)
 		{
-			InventoryObject result = new InventoryObject(AllObjects.FirstOrDefault(x => x.Name == name));
-			return result;
+			return new InventoryObject(AllObjects.FirstOrDefault(x => x.Name == name));
 		}
 		private InventoryObject GetInventoryObjectByName(string name)
 		{
